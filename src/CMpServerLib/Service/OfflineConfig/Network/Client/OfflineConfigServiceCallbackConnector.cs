@@ -15,7 +15,7 @@ namespace PRIRORA.OfflineConfig.Network.Client
   public sealed class OfflineConfigServiceCallbackConnector
   {
     private readonly ClientDataType m_dataType;
-    private readonly NetworkComponentType s_serviceLocation = ConnectionUtilities.MyAudioServerType();
+    private readonly NetworkComponentType m_serviceLocation = ConnectionUtilities.MyAudioServerType();
     private readonly object m_subscriptionStateLock = new object();
     private readonly Guid m_guid = Guid.NewGuid();
     private readonly UtilsLib.IAccessesService<IOfflineConfigService> m_serviceAccessor;
@@ -31,7 +31,7 @@ namespace PRIRORA.OfflineConfig.Network.Client
                                          NetworkGroupManager.Instance.GetPartOfMainControlSurface());
 
       var client = new ConnectedDuplexManagedClient<IOfflineConfigService, IOfflineConfigServiceCallback>(serviceCallback,
-                                                                                                          s_serviceLocation,
+                                                                                                          m_serviceLocation,
                                                                                                           typeof(IOfflineConfigService).ToString(),
                                                                                                           useTcpTelnetSettings: false,
                                                                                                           bindingCollection: DefaultBindings.GetLargeMessageServiceBindings());
